@@ -140,9 +140,9 @@ namespace VideoCreatedObjectTest
 
         void shuffle(VideoBlock vb, Random random)
         {
-            // Random.Next needs a non-negative bound, so this throws if the browser area is
-            // smaller than a tile.
-            vb.Translate(random.Next((int)(BrowserHost.ActualWidth - vb.Width)), random.Next((int)(BrowserHost.ActualHeight - vb.Height)));
+            // Random.Next needs a non-negative bound, so an axis with no room for the tile places
+            // it at 0.
+            vb.Translate(random.Next(Math.Max(0, (int)(BrowserHost.ActualWidth - vb.Width))), random.Next(Math.Max(0, (int)(BrowserHost.ActualHeight - vb.Height))));
             vb.Rotate(random.Next(-180, 180));
         }
 

@@ -64,6 +64,15 @@ namespace Tests
         }
 
         [Fact]
+        public void BrowserAreaSmallerThanATile_StillBuildsFourTilesAtZero()
+        {
+            Run("browser 300 200", "open 640 480");
+            Assert.Equal(4, host.Tiles.Count);
+            Assert.All(host.Tiles, tile => Assert.Equal(0, Position(tile).X));
+            Assert.All(host.Tiles, tile => Assert.Equal(0, Position(tile).Y));
+        }
+
+        [Fact]
         public void Hover_ShowsControlsWhileOverThem()
         {
             Run("browser 800 600", "open 640 480", "enter 2");
