@@ -26,8 +26,6 @@ namespace VideoCreatedObjectTest
 
         #endregion Fields (3) 
 
-        #region Page_Loaded
-
         #region Functions (14) 
 
         public void Page_Loaded(object o, EventArgs e)
@@ -39,8 +37,6 @@ namespace VideoCreatedObjectTest
             BrowserHost.Resize += new EventHandler(BrowserHost_Resize);
 
         }
-
-        #region Page_MouseMove
 
         #region Page_MouseMove
 
@@ -76,10 +72,6 @@ namespace VideoCreatedObjectTest
 
         #endregion Page_MouseMove
 
-        #endregion Page_MouseMove
-
-        #region Page_MouseLeftButtonUpOrLeave
-
         #region Page_MouseLeftButtonUpOrLeave
 
         /// <summary>
@@ -96,8 +88,6 @@ namespace VideoCreatedObjectTest
 
             }
         }
-
-        #endregion Page_MouseLeftButtonUpOrLeave
 
         #endregion Page_MouseLeftButtonUpOrLeave
 
@@ -136,8 +126,6 @@ namespace VideoCreatedObjectTest
             }
         }
 
-        #endregion Page_Loaded
-
         void shuffle(VideoBlock vb, Random random)
         {
             // Random.Next needs a non-negative bound, so an axis with no room for the tile places
@@ -153,10 +141,6 @@ namespace VideoCreatedObjectTest
             this.Height = BrowserHost.ActualHeight;
 
         }
-
-        #region Page_MouseMove
-
-        #region Page_MouseMove
 
         #region Fields
 
@@ -195,20 +179,12 @@ namespace VideoCreatedObjectTest
 
         #region InitializeComponent
 
-        #region InitializeComponent
-
         private void InitializeComponent()
         {
             media = FindName("media") as MediaElement;
         }
 
         #endregion InitializeComponent
-
-        #endregion InitializeComponent
-
-        #endregion Page_MouseMove
-
-        #endregion Page_MouseMove
 
         #endregion Functions (14) 
     }

@@ -269,13 +269,9 @@ namespace VideoCreatedObjectTest
 
         #region InitializeComponent
 
-        #region InitializeComponent
-
         private void InitializeComponent()
         {
         }
-
-        #endregion InitializeComponent
 
         #endregion InitializeComponent
 
