@@ -74,8 +74,8 @@ namespace VideoCreatedObjectTest
             TranslateTransform translateVB = new TranslateTransform();
             // Shifting the brush left and up by the offset lines up the wanted part of the frame
             // with the tile's top-left corner.
-            translateVB.X = (double)-1 * offsetX;
-            translateVB.Y = (double)-1 * offsetY;
+            translateVB.X = -offsetX;
+            translateVB.Y = -offsetY;
 
             vb.SourceName = mediaName;
             vb.Transform = translateVB;
